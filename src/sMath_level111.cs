@@ -227,7 +227,9 @@ public class sMath_level111 : MonoBehaviour
                 sMath_AudioManager.playVoiceMusic("dogVoice6", 1.0f);
                 yield return new WaitForSeconds(sMath_AudioManager.AudioClips["dogVoice6"].length);
                 Hero.GetComponent<UnityArmatureComponent>().animation.Play("stand1");
-                b_next = true;
+                // A chief tap during this closing has turned the collider off and started a replay;
+                // then only the replay's own closing allows leaving.
+                b_next = chief.GetComponent<BoxCollider2D>().enabled;
             }
         }
     }

@@ -89,6 +89,8 @@ public class JobTests
     public void Job4_GroundTapBeforeTheBoardHasClosedDoesNothing()
     {
         Assert.DoesNotContain(Play(Level111, "30 ground 1"), line => line.Contains("clickparticle") || line.Contains("load scene " + Level112));
+        // The chief is tapped while the board closes, so the replay is under way when that closing ends.
+        Assert.DoesNotContain(Play(Level111, "45 chief 4 ground 2"), line => line.Contains("clickparticle") || line.Contains("load scene " + Level112));
     }
 
     [Fact]
