@@ -162,7 +162,6 @@ public class sMath_level111 : MonoBehaviour
     /// </summary>
     IEnumerator ShowTalkKuang(int cur_num)
     {
-        UnityArmatureComponent chiefArmature = chief.GetComponent<UnityArmatureComponent>();
         if (!Mask.transform.GetChild(0).GetComponent<Animator>().enabled)
         {
             lineNumPos.sprite = lineNumSprite[cur_num];
